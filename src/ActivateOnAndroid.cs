@@ -1,0 +1,16 @@
+using UnityEngine;
+
+/// <summary>
+/// Awake is empty, so the object is kept on every platform.
+/// </summary>
+public class ActivateOnAndroid : MonoBehaviour
+{
+
+	public ActivateOnAndroid()
+	{
+	}
+
+	public void Awake()
+	{
+	}
+}

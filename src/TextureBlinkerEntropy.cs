@@ -1,0 +1,32 @@
+using UnityEngine;
+
+public class TextureBlinkerEntropy : MonoBehaviour {
+	public float randRate = 5.2f;
+	public float randColorChange = 0.1f;
+
+	float normal{
+		get{
+			// The mean of three uniform values, mapped to -1..1 and clustered near 0.
+			return -1f + 2f*(Random.value+Random.value+Random.value)/3f;			
+		}
+	}
+	void Start () {
+		// Requires a TextureBlinker on the same object.
+		TextureBlinker tbner = GetComponent<TextureBlinker>();
+
+
+		tbner.blinkRate += randRate * normal;
+
+		tbner.onColor.r += randColorChange * normal;
+		tbner.onColor.g += randColorChange * normal;
+		tbner.onColor.b += randColorChange * normal;
+		
+		tbner.offColor.r += randColorChange * normal;
+		tbner.offColor.g += randColorChange * normal;
+		tbner.offColor.b += randColorChange * normal;
+
+
+		// The jitter is applied once, so the component removes itself.
+		Destroy(this);
+	}
+}
