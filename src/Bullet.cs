@@ -6,6 +6,14 @@ public enum BulletSource {
 	Player
 }
 
+/// <summary>
+/// Layer numbers given to bullets. Layer 13 is taken by explosions (see Target).
+/// </summary>
+public enum Layer {
+	EnemyDamage = 8,
+	PlayerDamage = 9
+}
+
 public class Bullet : LevelObject {
 	public BulletSource source = BulletSource.World;
 

@@ -2,6 +2,13 @@ using System;
 using DoozyUI;
 using UnityEngine;
 
+public enum MovementStyle
+{
+    Straight,
+    Sin,
+    Sawtooth
+}
+
 public class LevelObject : MonoBehaviour
 {
     public MovementStyle verticalMovementStyle;

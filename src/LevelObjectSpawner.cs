@@ -49,7 +49,7 @@ public class LevelObjectSpawner : MonoBehaviour
     {
         // At most one spawn per physics step, and only after minTimeBetweenSpawns has passed since
         // the last spawn or restart.
-        if (this.spawnTimer > this.minTimeBetweenSpawns && Game.instance.state == Game.State.Playing && this.spawnMe != null && UnityEngine.Random.value < this.chance)
+        if (this.spawnTimer > this.minTimeBetweenSpawns && Game.instance.state == GameState.Playing && this.spawnMe != null && UnityEngine.Random.value < this.chance)
         {
             this.spawnTimer = 0;
 

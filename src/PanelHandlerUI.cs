@@ -1,5 +1,21 @@
 using UnityEngine;
 
+public enum UIPanelsEnum {
+    None,
+    MainMenu,
+    LevelSelect,
+    Upgrades,
+    Settings,
+    Tutorial,
+    Credits,
+    Loading,
+    GPLogin,
+    GPFailed,
+    GPRefused,
+    GPAuth,
+    Debug
+}
+
 /// <summary>
 /// Keeps exactly one menu panel active and maps each UIPanelsEnum value to its panel object.
 /// </summary>

@@ -224,7 +224,7 @@ public class Target : LevelObject
             }
             else
             {
-                // The shield drops once health is 1; shielded targets ignore small-fish bullets,
+                // The shield drops once health is 1; shielded targets ignore player bullets,
                 // yet the bullet is still consumed.
                 if (health < 2 && shield != null)
                 {
@@ -254,7 +254,7 @@ public class Target : LevelObject
 
         var bullet = c.gameObject.GetComponent<Bullet>();
 
-        if (bullet != null && bullet.source == BulletSource.SmallFish)
+        if (bullet != null && bullet.source == BulletSource.Player)
         {
             if (shield == null || !shield.enabled)
             {

@@ -26,7 +26,7 @@ public class ThingMover : MonoBehaviour {
 	void Update () {
 	
 		// Moves and ages only while in play, unpaused, with the player alive.
-		if(Game.instance.state == Game.State.PLAY && !Game.paused && !Game.instance.player.dead){
+		if(Game.instance.state == GameState.Playing && !Game.paused && !Game.instance.player.dead){
 			// Only the head of the chain moves itself. The rest are placed by MoveTo.
 			if(previous == null){
 				MoveTo(transform.position + new Vector3(Xspeed * Time.deltaTime,Yspeed * Time.deltaTime,Zspeed * Time.deltaTime));

@@ -32,7 +32,7 @@ public class TileEmitter : MonoBehaviour {
 
 		
 
-		if(Game.instance.state == Game.State.PLAY){
+		if(Game.instance.state == GameState.Playing){
 			if(Game.restarting){
 				// Restart rebuilds the whole starting chain.
 				Start();
