@@ -46,6 +46,36 @@ public static class Support
 		Engine.Frames(3);
 	}
 
+	/// <summary>Quits as the example does and starts again from the saved progress.</summary>
+	public static void Restart()
+	{
+		string file = System.IO.Path.GetTempFileName();
+		Engine.ApplicationQuit();
+		Save(file);
+		Fresh();
+		PlayerPrefs.Load(file);
+		System.IO.File.Delete(file);
+		Application.LoadLevel(0);
+		Engine.Frames(3);
+	}
+
+	static void Save(string file)
+	{
+		typeof(PlayerPrefs).GetField("file", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, file);
+		PlayerPrefs.Save();
+	}
+
+	/// <summary>What the action prints.</summary>
+	public static string Output(Action action)
+	{
+		System.IO.TextWriter console = Console.Out;
+		System.IO.StringWriter captured = new System.IO.StringWriter();
+		Console.SetOut(captured);
+		try { action(); }
+		finally { Console.SetOut(console); }
+		return captured.ToString();
+	}
+
 	public static void Press(string name)
 	{
 		GameObject go = Engine.FindActive(name);
