@@ -82,10 +82,7 @@ public class MenuTests
 	[Fact]
 	public void LevelSelectShowsEachLevelAndPlaysOnlyUnlockedOnes()
 	{
-		Support.Fresh();
-		PlayerPrefs.SetInt("_Level1_best", 700);
-		Application.LoadLevel(0);
-		Engine.Frames(3);
+		Support.StartMenu(() => PlayerPrefs.SetInt("_Level1_best", 700));
 		Go("LevelSelect");
 		Text[] previews = Engine.FindActive("LevelScrollContent").GetComponentsInChildren<Text>();
 		Assert.Equal(new[] { "Shallows\nHigh score: 700", "Kelp Forest\nHigh score: 0", "The Deep\n1500 points needed on\nKelp Forest to unlock" }, System.Array.ConvertAll(previews, t => t.text));

@@ -39,9 +39,10 @@ public static class Support
 	}
 
 	/// <summary>A fresh start of the example: StartMenu loaded and started, on the main menu.</summary>
-	public static void StartMenu()
+	public static void StartMenu(Action setup = null)
 	{
 		Fresh();
+		if (setup != null) setup();
 		Application.LoadLevel(0);
 		Engine.Frames(3);
 	}
