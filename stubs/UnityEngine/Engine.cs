@@ -362,9 +362,9 @@ namespace UnityEngine
 			if (now != wasActive) ActiveTree(go, now);
 		}
 
+		/// <summary>Wakes or disables go and the children whose own active flag is set.</summary>
 		static void ActiveTree(GameObject go, bool now)
 		{
-			if (!go.activeSelf) return;
 			foreach (Component c in go.components.ToArray())
 			{
 				MonoBehaviour b = c as MonoBehaviour;
@@ -380,7 +380,10 @@ namespace UnityEngine
 					Send(b, "OnDisable");
 				}
 			}
-			foreach (Transform child in go.transform.children.ToArray()) ActiveTree(child.gameObject, now);
+			foreach (Transform child in go.transform.children.ToArray())
+			{
+				if (child.gameObject.activeSelf) ActiveTree(child.gameObject, now);
+			}
 		}
 
 		internal static void EnabledChanged(Behaviour b)
