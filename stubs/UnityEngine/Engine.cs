@@ -44,7 +44,6 @@ namespace UnityEngine
 		public static List<GUIDraw> LastGUI = new List<GUIDraw>();
 		/// <summary>Set by Application.Quit; the host ends its loop.</summary>
 		public static bool quitRequested;
-		public static int frameCount;
 
 		/// <summary>Forgets every object, scene, asset and input, as at a fresh start.</summary>
 		public static void Reset()
@@ -67,7 +66,6 @@ namespace UnityEngine
 			clicksQueued.Clear();
 			LastGUI = new List<GUIDraw>();
 			quitRequested = false;
-			frameCount = 0;
 			Physics.Reset();
 			Time.Reset();
 			GUI.Reset();
@@ -142,8 +140,6 @@ namespace UnityEngine
 			slideValue = value;
 			clicksQueued.Add(new KeyValuePair<string, Vector2?>(null, new Vector2(x, y)));
 		}
-		/// <summary>True when a click queued for the last GUI pass found no control.</summary>
-		public static bool lastClickMissed;
 
 		// ---- scenes ----
 		public static void LoadLevel(string name)
@@ -185,7 +181,6 @@ namespace UnityEngine
 
 		public static void Frame()
 		{
-			frameCount++;
 			Time.BeginFrame();
 			keysDown.Clear();
 			keysDown.UnionWith(keysQueued);
@@ -219,7 +214,6 @@ namespace UnityEngine
 			GUI.BeginPass();
 			Broadcast("OnGUI");
 			LastGUI = new List<GUIDraw>(guiPass);
-			lastClickMissed = clicks.Count > 0;
 			clicks.Clear();
 
 			DestroyDue();
