@@ -195,7 +195,7 @@ namespace UnityEngine
 				if (b.started || !b.isActiveAndEnabled || b.destroyed) continue;
 				b.started = true;
 				IEnumerator routine = Send(b, "Start") as IEnumerator;
-				if (routine != null && Step(b, routine)) coroutines.Add(new KeyValuePair<MonoBehaviour, IEnumerator>(b, routine));
+				if (routine != null && Step(routine)) coroutines.Add(new KeyValuePair<MonoBehaviour, IEnumerator>(b, routine));
 			}
 			if (Time.timeScale > 0f)
 			{
@@ -207,7 +207,7 @@ namespace UnityEngine
 			Broadcast("Update");
 			foreach (KeyValuePair<MonoBehaviour, IEnumerator> c in coroutines.ToArray())
 			{
-				if (c.Key.destroyed || !c.Key.isActiveAndEnabled || !Step(c.Key, c.Value)) coroutines.Remove(c);
+				if (c.Key.destroyed || !c.Key.isActiveAndEnabled || !Step(c.Value)) coroutines.Remove(c);
 			}
 			Broadcast("LateUpdate");
 			guiPass.Clear();
@@ -255,7 +255,7 @@ namespace UnityEngine
 			touches = new Touch[] { t };
 		}
 
-		static bool Step(MonoBehaviour owner, IEnumerator routine)
+		static bool Step(IEnumerator routine)
 		{
 			try { return routine.MoveNext(); }
 			catch (Exception e) { Debug.LogException(e); return false; }
