@@ -38,33 +38,27 @@ public static class Scenes
 
 	static GameObject Panel(string name, Transform parent)
 	{
-		GameObject go = new GameObject(name, typeof(RectTransform));
-		go.transform.SetParent(parent, false);
+		GameObject go = Obj(name, parent, typeof(RectTransform));
 		go.SetActive(false);
 		return go;
 	}
 
 	static Text Label(string name, Transform parent)
 	{
-		GameObject go = new GameObject(name, typeof(RectTransform));
-		go.transform.SetParent(parent, false);
-		return go.AddComponent<Text>();
+		return Obj(name, parent, typeof(RectTransform)).AddComponent<Text>();
 	}
 
 	/// <summary>A button of that name with a Text child, calling action when pressed.</summary>
 	static Text Button(string name, Transform parent, UnityAction action)
 	{
-		GameObject go = new GameObject(name, typeof(RectTransform));
-		go.transform.SetParent(parent, false);
+		GameObject go = Obj(name, parent, typeof(RectTransform));
 		go.AddComponent<Button>().onClick.AddListener(action);
 		return Label(name + "Label", go.transform);
 	}
 
 	static Slider Slider(string name, Transform parent)
 	{
-		GameObject go = new GameObject(name, typeof(RectTransform));
-		go.transform.SetParent(parent, false);
-		return go.AddComponent<Slider>();
+		return Obj(name, parent, typeof(RectTransform)).AddComponent<Slider>();
 	}
 
 	static void Esc(GameObject panel, UIPanelsEnum to) { Add<EscMenuSwitch>(panel).switchTo = to; }
@@ -215,10 +209,8 @@ public static class Scenes
 	{
 		GameObject panel = panels.levelSelectPanel = Panel("LevelSelectPanel", canvas);
 		LevelSelectUI select = Add<LevelSelectUI>(panel);
-		select.scrollViewRectTrans = (RectTransform)new GameObject("LevelScrollView", typeof(RectTransform)).transform;
-		select.scrollViewRectTrans.SetParent(panel.transform, false);
-		select.scrollPanelbase = new GameObject("LevelScrollContent", typeof(RectTransform));
-		select.scrollPanelbase.transform.SetParent(select.scrollViewRectTrans, false);
+		select.scrollViewRectTrans = (RectTransform)Obj("LevelScrollView", panel.transform, typeof(RectTransform)).transform;
+		select.scrollPanelbase = Obj("LevelScrollContent", select.scrollViewRectTrans, typeof(RectTransform));
 		GameObject template = Engine.NewPrefab("LevelPreview", typeof(RectTransform));
 		LevelPVElem element = Add<LevelPVElem>(template);
 		element.previewImage = Add<Image>(template);
