@@ -506,7 +506,7 @@ public class Game : MonoBehaviour {
 		GUI.skin.label.alignment = TextAnchor.UpperRight;
 		// The displayed credits are worked out from the counting kill score, so they match the
 		// value c awarded in EndGame once counting ends.
-		GUI.Label( BGUI.Normalize( creditsEarnedRect ), (killscoreDisplay/10f).ToString("N0", c) + _creditsShort );
+		GUI.Label( BGUI.Normalize( creditsEarnedRect ), ((long)(killscoreDisplay + 0.5f) / 10).ToString("N0", c) + _creditsShort );
 		
 		GUI.skin.label.alignment = TextAnchor.UpperLeft;
 		GUI.Label( BGUI.Normalize( distanceRect ), _distance + ":");

@@ -46,6 +46,12 @@ public class LevelTests
 
 	static string Hud(string name) { return Engine.FindActive(name).GetComponent<TextMeshPro>().text; }
 
+	/// <summary>The text the last GUI pass drew right after that label: the value beside it.</summary>
+	static string Beside(string label)
+	{
+		return Engine.LastGUI[Engine.LastGUI.FindIndex(d => d.text == label) + 1].text;
+	}
+
 	static void Die(Character shark)
 	{
 		Place("Mine", shark.transform.position.x, shark.transform.position.y);
@@ -279,14 +285,14 @@ public class LevelTests
 	public void TheEndOfARunCountsUpSavesAndOffersTryAgainOrContinue()
 	{
 		Character shark = Level();
-		Game.instance.killScore = 300;
+		Game.instance.killScore = 315;
 		Die(shark);
 		Engine.Frames(60);
 		Assert.True(Support.Drawn("label", "Not enough points! You need 500 points to proceed."));
-		Assert.True(Support.Drawn("label", "30cr"));
+		Assert.Equal("31cr", Beside("Credits earned:"));
 		Assert.True(Support.Drawn("label", Game.instance.score.ToString("N0")));
-		Assert.Equal(30, Daemon.credits);
-		Assert.Equal(30, PlayerPrefs.GetInt("crdts"));
+		Assert.Equal(31, Daemon.credits);
+		Assert.Equal(31, PlayerPrefs.GetInt("crdts"));
 		Assert.Equal(Game.instance.score, Daemon.instance.levels[0].highScore);
 		Support.Click("Try Again");
 		Engine.Frames(2);
