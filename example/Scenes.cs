@@ -316,7 +316,7 @@ public static class Scenes
 	{
 		GameObject shark = Obj("Shark", null);
 		Character character = Add<Character>(shark);
-		Add<Rigidbody>(shark);
+		Add<Rigidbody>(shark).isKinematic = true;
 		Trigger(shark, 3f, 1.5f);
 		Add<Joint>(shark);
 		character.currentAnimation = Add<Animation>(shark);

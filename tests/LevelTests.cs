@@ -235,7 +235,16 @@ public class LevelTests
 	public void TheWreckingBallPetKillsFishMinesAndAnchors()
 	{
 		Character shark = Level(0, () => PlayerPrefs.SetInt("lastPilotfishUsed", (int)PilotFishType.WreckingBall));
+		Vector3 offset = shark.pilotFish.transform.position - shark.transform.position;
+		Engine.Touch(300f, 300f);
+		Engine.Frame();
+		Engine.Touch(400f, 400f);
+		Engine.Frames(50);
+		Engine.Release();
+		Engine.Frame();
 		Vector3 pet = shark.pilotFish.transform.position;
+		Assert.True(pet.x > 2f);
+		Assert.Equal(offset, pet - shark.transform.position);
 		GameObject fish = Place("SmallFish", pet.x, pet.y);
 		GameObject mine = Place("Mine", pet.x, pet.y - 0.7f);
 		GameObject anchor = Place("Anchor", pet.x, pet.y - 3f);

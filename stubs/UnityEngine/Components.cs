@@ -13,6 +13,7 @@ namespace UnityEngine
 		public float mass = 1f;
 		public Vector3 velocity;
 		public Vector3 angularVelocity;
+		public bool isKinematic;
 		public Vector3 position { get { return transform.position; } set { transform.position = value; } }
 		public void MovePosition(Vector3 target) { transform.position = target; }
 
@@ -53,13 +54,35 @@ namespace UnityEngine
 		}
 	}
 
+	/// <summary>Keeps its own body and the connected one at the offset they had when connected.</summary>
 	public class Joint : Component
 	{
-		public Rigidbody connectedBody;
+		[SerializeField] Rigidbody m_ConnectedBody;
+		[SerializeField] Vector3 m_Offset;
+
+		public Rigidbody connectedBody
+		{
+			get { return m_ConnectedBody; }
+			set
+			{
+				m_ConnectedBody = value;
+				if (value != null) m_Offset = value.position - transform.position;
+			}
+		}
+
+		/// <summary>Moves whichever of the two bodies the physics may move: the connected one first.</summary>
+		internal void Hold()
+		{
+			Rigidbody own = gameObject.GetComponent<Rigidbody>();
+			if (own == null || m_ConnectedBody == null || m_ConnectedBody.destroyed) return;
+			if (!m_ConnectedBody.isKinematic) m_ConnectedBody.position = own.position + m_Offset;
+			else if (!own.isKinematic) own.position = m_ConnectedBody.position - m_Offset;
+		}
 	}
 
 	/// <summary>
-	/// Each fixed step moves rigidbodies by their velocity, then sends OnTriggerEnter to both
+	/// Each fixed step moves rigidbodies that aren't kinematic by their velocity, then lets joints
+	/// hold their bodies together, then sends OnTriggerEnter to both
 	/// objects of every newly overlapping pair of enabled colliders with a trigger among them, and
 	/// OnTriggerStay to pairs that still overlap.
 	/// </summary>
@@ -72,17 +95,20 @@ namespace UnityEngine
 		internal static void Step()
 		{
 			List<Collider> colliders = new List<Collider>();
+			List<Joint> joints = new List<Joint>();
 			foreach (GameObject go in Engine.LiveObjects())
 			{
 				if (!go.activeInHierarchy) continue;
 				foreach (Component c in go.components)
 				{
 					Rigidbody body = c as Rigidbody;
-					if (body != null && body.velocity != Vector3.zero) body.position = body.position + body.velocity * Time.fixedDeltaTime;
+					if (body != null && !body.isKinematic && body.velocity != Vector3.zero) body.position = body.position + body.velocity * Time.fixedDeltaTime;
 					Collider col = c as Collider;
 					if (col != null && col.enabled) colliders.Add(col);
+					if (c is Joint) joints.Add((Joint)c);
 				}
 			}
+			foreach (Joint joint in joints) joint.Hold();
 			HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
 			for (int i = 0; i < colliders.Count; i++)
 			{
