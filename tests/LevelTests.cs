@@ -126,6 +126,8 @@ public class LevelTests
 		Assert.True(skewered != null);
 		Assert.Equal(shark.transform, skewered.transform.parent);
 		Assert.Single(shark.horn.fishSkewered);
+		Assert.Equal(35, Game.instance.killScore);
+		Assert.Equal(0, Debug.errorCount);
 	}
 
 	[Fact]

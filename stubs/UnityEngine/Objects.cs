@@ -107,6 +107,7 @@ namespace UnityEngine
 				return rt;
 			}
 			Component c = (Component)Activator.CreateInstance(type, true);
+			Serialization.FillEmpty(c);
 			c.gameObject = this;
 			components.Add(c);
 			foreach (object a in type.GetCustomAttributes(typeof(RequireComponent), true))

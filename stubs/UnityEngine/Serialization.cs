@@ -1,6 +1,6 @@
-// Stand-in for the engine's serialisation (UnityEngine), as Instantiate uses it: the public or
-// [SerializeField] fields of a component, not [NonSerialized], copied value by value, with
-// references to objects inside the copied hierarchy pointed at their copies.
+// Stand-in for the engine's serialisation (UnityEngine), as AddComponent and Instantiate use it:
+// the public or [SerializeField] fields of a component, not [NonSerialized], copied value by
+// value, with references to objects inside the copied hierarchy pointed at their copies.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -15,17 +15,36 @@ namespace UnityEngine
 	{
 		static readonly object Skip = new object();
 
-		internal static void CopyFields(object from, object to, Dictionary<object, object> map)
+		static IEnumerable<FieldInfo> Fields(Type type)
 		{
-			for (Type t = from.GetType(); t != null && t != typeof(Object) && t != typeof(object); t = t.BaseType)
+			for (Type t = type; t != null && t != typeof(Object) && t != typeof(object); t = t.BaseType)
 			{
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
 					if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false)) continue;
-					if (!f.IsPublic && !f.IsDefined(typeof(SerializeField), false)) continue;
-					object value = Copy(f.GetValue(from), f.FieldType, map);
-					if (!ReferenceEquals(value, Skip)) f.SetValue(to, value);
+					if (f.IsPublic || f.IsDefined(typeof(SerializeField), false)) yield return f;
 				}
+			}
+		}
+
+		internal static void CopyFields(object from, object to, Dictionary<object, object> map)
+		{
+			foreach (FieldInfo f in Fields(from.GetType()))
+			{
+				object value = Copy(f.GetValue(from), f.FieldType, map);
+				if (!ReferenceEquals(value, Skip)) f.SetValue(to, value);
+			}
+		}
+
+		/// <summary>Gives each serialized array or List field left null an empty one, as the engine does for a new component.</summary>
+		internal static void FillEmpty(Component component)
+		{
+			foreach (FieldInfo f in Fields(component.GetType()))
+			{
+				Type t = f.FieldType;
+				if (f.GetValue(component) != null || !Serializable(t)) continue;
+				if (t.IsArray) f.SetValue(component, Array.CreateInstance(t.GetElementType(), 0));
+				else if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(component, Activator.CreateInstance(t));
 			}
 		}
 
