@@ -131,6 +131,16 @@ public class LevelTests
 	}
 
 	[Fact]
+	public void QuittingMidRunKeepsTheRunsKillsInTheSavedStats()
+	{
+		Level();
+		Place("SmallFish", 6f, 0f);
+		Engine.Frames(30);
+		Support.Restart();
+		Assert.Equal(1, Achievements.data.katanaKills);
+	}
+
+	[Fact]
 	public void ObstaclesHurtTheSharkWhichBlinksHealsAndDies()
 	{
 		Character shark = Level(0, () => PlayerPrefs.SetInt("Body_level", 2));

@@ -53,6 +53,7 @@ public static class Support
 		string file = System.IO.Path.GetTempFileName();
 		Engine.ApplicationQuit();
 		Save(file);
+		PlayerPrefs.Load(null); // the program has ended: nothing after this reaches the file
 		Fresh();
 		PlayerPrefs.Load(file);
 		System.IO.File.Delete(file);

@@ -236,10 +236,11 @@ namespace UnityEngine
 			}
 		}
 
-		/// <summary>Sends OnApplicationQuit to every live script, as the engine does on quitting.</summary>
+		/// <summary>Sends OnApplicationQuit to every live script, then destroys every live object, as the engine does on quitting.</summary>
 		public static void ApplicationQuit()
 		{
 			foreach (MonoBehaviour b in Behaviours(false)) Send(b, "OnApplicationQuit");
+			foreach (GameObject go in live.ToArray()) DestroyNow(go);
 		}
 
 		static void UpdateTouches()
