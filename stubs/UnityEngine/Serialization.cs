@@ -44,7 +44,7 @@ namespace UnityEngine
 				Type t = f.FieldType;
 				if (f.GetValue(component) != null || !Serializable(t)) continue;
 				if (t.IsArray) f.SetValue(component, Array.CreateInstance(t.GetElementType(), 0));
-				else if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(component, Activator.CreateInstance(t));
+				else if (IsList(t)) f.SetValue(component, Activator.CreateInstance(t));
 			}
 		}
 
@@ -68,7 +68,7 @@ namespace UnityEngine
 				for (int i = 0; i < array.Length; i++) copy.SetValue(Copy(array.GetValue(i), element, map), i);
 				return copy;
 			}
-			if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
+			if (IsList(type))
 			{
 				Type element = type.GetGenericArguments()[0];
 				IList copy = (IList)Activator.CreateInstance(type);
@@ -80,11 +80,13 @@ namespace UnityEngine
 			return fresh;
 		}
 
+		static bool IsList(Type t) { return t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>); }
+
 		static bool Serializable(Type t)
 		{
 			if (t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t) || typeof(Delegate).IsAssignableFrom(t)) return true;
 			if (t.IsArray) return t.GetArrayRank() == 1 && Serializable(t.GetElementType());
-			if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return Serializable(t.GetGenericArguments()[0]);
+			if (IsList(t)) return Serializable(t.GetGenericArguments()[0]);
 			bool system = t.Namespace != null && t.Namespace.StartsWith("System");
 			return !system && t.IsDefined(typeof(SerializableAttribute), false);
 		}
