@@ -678,8 +678,8 @@ public class Game : MonoBehaviour {
 			});
 			GUI.skin.button.normal.background = pauseResumeButtonUp;
 			GUI.skin.button.active.background = pauseResumeButtonDown;
-			// Unpause clears the flag before the scene changes; timeScale is not reset here.
-			BGUI.Button(BGUI.Normalize(pausedMenuButtonRect), _menu, () => {Unpause(); Application.LoadLevel(0);});
+			// Unpause clears the flag and time runs again before the scene changes.
+			BGUI.Button(BGUI.Normalize(pausedMenuButtonRect), _menu, () => {Unpause(); Application.LoadLevel(0); Time.timeScale = 1f;});
 		}
 		else {
 			Texture2D temp1 = GUI.skin.button.normal.background;

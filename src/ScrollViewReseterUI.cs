@@ -15,9 +15,10 @@ public class ScrollViewReseterUI : MonoBehaviour
         scrollRect = GetComponent<ScrollRect>();
         if (scrollRect)
         {
-            // Records which axes were enabled at start; only those axes are ever toggled later.
-            supportScrollVertical = scrollRect.vertical;
-            supportScrollHorizontal = scrollRect.horizontal;
+            // Records which axes were enabled at start with a scrollbar; only those axes are ever
+            // toggled later.
+            supportScrollVertical = scrollRect.vertical && scrollRect.verticalScrollbar;
+            supportScrollHorizontal = scrollRect.horizontal && scrollRect.horizontalScrollbar;
         }
 
     }

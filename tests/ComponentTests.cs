@@ -346,9 +346,17 @@ public class ComponentTests
 		scroll.horizontalScrollbar = Child(view, "HorizontalBar", typeof(Scrollbar)).GetComponent<Scrollbar>();
 		scroll.verticalScrollbar = Child(view, "VerticalBar", typeof(Scrollbar)).GetComponent<Scrollbar>();
 		view.AddComponent<ScrollViewReseterUI>();
+		GameObject list = new GameObject("List", typeof(RectTransform));
+		list.transform.SetParent(root.transform, false);
+		ScrollRect listScroll = list.AddComponent<ScrollRect>();
+		listScroll.content = scroll.content;
+		listScroll.verticalScrollbar = Child(list, "ListBar", typeof(Scrollbar)).GetComponent<Scrollbar>();
+		list.AddComponent<ScrollViewReseterUI>();
 		root.SetActive(true);
 		Engine.Frames(2);
 		Assert.False(scroll.horizontal || scroll.horizontalScrollbar.gameObject.activeSelf);
+		Assert.False(listScroll.vertical || listScroll.verticalScrollbar.gameObject.activeSelf);
+		Assert.Equal(0, Debug.errorCount);
 		scroll.content.sizeDelta = new Vector2(500f, 500f);
 		Engine.Frame();
 		Assert.True(scroll.horizontal && scroll.vertical && scroll.horizontalScrollbar.IsActive());

@@ -300,6 +300,7 @@ public class LevelTests
 		Engine.Frames(3);
 		Assert.Equal("StartMenu", Application.loadedLevelName);
 		Assert.True(Support.Showing("MainMenuPanel"));
+		Assert.Equal(1f, Time.timeScale);
 	}
 
 	[Fact]
