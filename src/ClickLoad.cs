@@ -22,7 +22,7 @@ public class ClickLoad : MonoBehaviour
         // Font size is given for a 768-pixel-high screen; 24 on a 1080-pixel screen becomes 34.
         this.btnStyle.fontSize = (int)Mathf.Round(this.fontSize / 768f * Screen.height);
         Vector2 ogOffset = GUI.skin.button.contentOffset;
-        GUI.skin.button.contentOffset = this.contentOffset * (768f / Screen.height);
+        GUI.skin.button.contentOffset = this.contentOffset * (Screen.height / 768f);
         // A number in lvlToLoad loads the scene by build index, anything else loads it by scene
         // name.
         if (int.TryParse(this.lvlToLoad, out loadNum))

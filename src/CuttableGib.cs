@@ -40,7 +40,7 @@ public class CuttableGib : MonoBehaviour
             for (int k = 0; k < numSawGibs; k++)
             {
                 (Instantiate(gibGibs[
-                    (int)Mathf.Floor((Random.value - float.Epsilon) * gibGibs.Length)
+                    Random.Range(0, gibGibs.Length)
                     ], transform.position + Random.insideUnitSphere * 0.5f, Quaternion.identity
                 ) as Transform).GetComponent<Rigidbody>().AddForce(
                     Random.insideUnitSphere * 10f + Vector3.left * 5f, ForceMode.VelocityChange

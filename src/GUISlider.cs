@@ -73,11 +73,10 @@ public class GUISlider : MonoBehaviour
                     // the target field follows the slider constantly.
                     varField.SetValue(targetComponent, this.currentValue);
                 }
-                else
+                else if (this.isStatic)
                 {
                     this.currentValue = GUI.HorizontalSlider(BGUI.Normalize(this.sliderPosition), this.currentValue, this.min, this.max, this.sliderStyle, this.thumbStyle);
-                    // A nonstatic target whose component lookup failed falls through to this
-                    // branch and is written with a null target.
+                    // A nonstatic target whose component lookup failed draws no slider.
                     varField.SetValue(null, this.currentValue);
                 }
             }
@@ -95,7 +94,7 @@ public class GUISlider : MonoBehaviour
                     this.currentValue = GUI.HorizontalSlider(BGUI.Normalize(sliderRect), this.currentValue, this.min, this.max, this.sliderStyle, this.thumbStyle);
                     varField.SetValue(targetComponent, this.currentValue);
                 }
-                else
+                else if (this.isStatic)
                 {
                     this.currentValue = GUI.HorizontalSlider(BGUI.Normalize(sliderRect), this.currentValue, this.min, this.max, this.sliderStyle, this.thumbStyle);
                     varField.SetValue(null, this.currentValue);

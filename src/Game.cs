@@ -603,6 +603,7 @@ public class Game : MonoBehaviour {
 					player.transform.position = spawnPosition;
 					dist = 0f;
 					_killScore = 0;
+					Achievements.levelData = new Achievements.Tracker();
 					endgameTimer = 1.5f;
 					Unpause();
 					state = GameState.Playing;
@@ -614,8 +615,8 @@ public class Game : MonoBehaviour {
 			}
 		}
 		
-		GUI.skin.button.normal.background = upgradesButton;
-		GUI.skin.button.active.background = upgradesButtonDown;
+		GUI.skin.button.normal.background = menuButton;
+		GUI.skin.button.active.background = menuButtonDown;
 		
 		// While the upgrade hint is up, all other buttons are hidden, so the only way to continue
 		// is its OK button.
@@ -627,6 +628,8 @@ public class Game : MonoBehaviour {
 				Game.paused = false;
 				AudioListener.volume = 1f;
 			});
+			GUI.skin.button.normal.background = upgradesButton;
+			GUI.skin.button.active.background = upgradesButtonDown;
 			BGUI.Button(BGUI.Normalize(endgameUpgradesButtonRect), _upgrades, () => {
 				MonoBehaviourSingleton<SoundManager>.Instance.ButtonClick ();
 				Daemon.LoadToMenu = "Upgrades";

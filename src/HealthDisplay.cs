@@ -44,6 +44,7 @@ public class HealthDisplay : MonoBehaviour
 		else
 		{
 			// Shield shows lit only once its recharge timer has reached zero.
+			shield.gameObject.SetActive(true);
 			SetColor(shield, player.pilotFish.shieldRechargeTimer <= 0 ? enabledColor : disabledColor);
 		}
 	}

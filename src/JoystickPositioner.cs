@@ -41,6 +41,7 @@ public class JoystickPositioner : MonoBehaviour
                         this.guiTexture.pixelInset = new Rect(t.position.x - this.side / 2, t.position.y - this.side / 2, this.side, this.side);
                         this.joy.MoveToMatchGUITexture();
                         this.onScreen = true;
+                        break;
                     }
                 }
             }

@@ -6,15 +6,22 @@ public class Mine : Obstacle
 {
     public Transform explosion;
     public bool vulnerableToPilotFish = true;
+    bool dead;
 
     public override void Die()
     {
+        this.dead = true;
         Instantiate(this.explosion, this.transform.position, Quaternion.identity);
         Destroy(this.gameObject);
     }
 
     public override void OnTriggerEnter(Collider c)
     {
+        // Destroy waits for the end of the frame, so a mine that has died ignores later contacts.
+        if (this.dead)
+        {
+            return;
+        }
         // The base handles player bullets before any horn, character or pilot-fish checks below.
         base.OnTriggerEnter(c);
         Horn horn = c.GetComponent<Horn>();

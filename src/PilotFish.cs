@@ -152,6 +152,7 @@ public class PilotFish : MonoBehaviour {
 			Vector2 origCont = new Vector2(GUI.skin.box.contentOffset.x, GUI.skin.box.contentOffset.y);
 			Font origFont = GUI.skin.box.font;
 			int origFontSize = GUI.skin.box.fontSize;
+			Color origTextColor = GUI.skin.box.normal.textColor;
 			GUI.skin.box.normal.background = fireButton;
 			GUI.skin.box.contentOffset = new Vector2(0, -2);
 			GUI.skin.box.normal.textColor = Color.red;
@@ -174,6 +175,7 @@ public class PilotFish : MonoBehaviour {
 			GUI.skin.box.contentOffset = origCont;
 			GUI.skin.box.font = origFont;
 			GUI.skin.box.fontSize = origFontSize;
+			GUI.skin.box.normal.textColor = origTextColor;
 		}
 	}
 }

@@ -204,7 +204,8 @@ public class Target : LevelObject
     public void Damage(object source)
     {
 
-        if (damageCooldownTimer <= 0)
+        // A target at zero health has died already and takes no more damage.
+        if (damageCooldownTimer <= 0 && health > 0)
         {
             var horn = source as Horn;
 
@@ -270,7 +271,7 @@ public class Target : LevelObject
         {
             var explosion = c.GetComponent<Explosion>();
 
-            if (explosion != null && damageCooldownTimer <= 0)
+            if (explosion != null && damageCooldownTimer <= 0 && health > 0)
             {
                 health--;
 

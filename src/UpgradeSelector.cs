@@ -100,6 +100,7 @@ public class UpgradeSelector : MonoBehaviour
 		// OnGUI.
 		Texture2D normal = GUI.skin.button.normal.background;
 		Texture2D active = GUI.skin.button.active.background;
+		Texture2D hover = GUI.skin.button.hover.background;
 		GUI.DrawTexture(ELLEVEX.Normalize(this.area), this.boxGraphic);
 		GUI.skin.button.hover.background = null;
 		if ((!this.target.incremental && (this.target.level & 1 << this.selectedLevel) > 0) || (this.target.incremental && this.target.level >= this.selectedLevel + 1))
@@ -196,6 +197,7 @@ public class UpgradeSelector : MonoBehaviour
 		}
 		GUI.skin.button.normal.background = normal;
 		GUI.skin.button.active.background = active;
+		GUI.skin.button.hover.background = hover;
 	}
 
 	public void Start()
@@ -203,6 +205,9 @@ public class UpgradeSelector : MonoBehaviour
 		// Converts scrollAreaWidth from the 1024-wide design space into scroll units. For example,
 		// 100 / 1024 * width43 = width43 * 0.0977.
 		this.normalizedScrollerRectWidth = this.scrollAreaWidth / 1024f * ELLEVEX.width43;
+		// Start runs after the first OnEnable, so the jump to the selected slot is made again with
+		// this width.
+		this.scrollPos = new Vector2((float)this.selectedLevel * this.normalizedScrollerRectWidth, this.scrollPos.y);
 	}
 
 	public void TryPurchaseCurrentUpgrade()
