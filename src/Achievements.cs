@@ -10,10 +10,6 @@ using UnityEngine;
 /// </summary>
 public class Achievements : MonoBehaviour
 {
-	public Achievements()
-	{
-	}
-
 	public static bool Unlock(string name)
 	{
 		Achievements.AchievementData achievement = Achievements.GetAchievement(name);
@@ -334,19 +330,11 @@ public class Achievements : MonoBehaviour
 		public long totalScore;
 
 		public double totalDistanceTraveled;
-
-		public TrackerPersistent()
-		{
-		}
 	}
 
 	public class Tracker
 	{
 		public int fishKills;
-
-		public Tracker()
-		{
-		}
 	}
 
 	[Serializable]

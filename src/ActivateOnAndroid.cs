@@ -6,10 +6,6 @@ using UnityEngine;
 public class ActivateOnAndroid : MonoBehaviour
 {
 
-	public ActivateOnAndroid()
-	{
-	}
-
 	public void Awake()
 	{
 	}

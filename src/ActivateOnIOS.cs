@@ -6,10 +6,6 @@ using UnityEngine;
 public class ActivateOnIOS : MonoBehaviour
 {
 
-	public ActivateOnIOS()
-	{
-	}
-
 	public void Awake()
 	{
 		Destroy(gameObject);

@@ -12,10 +12,6 @@ public class CopyRendererState : MonoBehaviour
 
 	public GameObject[] additionalFX = new GameObject[0];
 
-	public CopyRendererState()
-	{
-	}
-
 	public void Start()
 	{
 	}

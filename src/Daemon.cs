@@ -72,10 +72,6 @@ public class Daemon : MonoBehaviour
 		}
 	}
 
-	public Daemon()
-	{
-	}
-
 	public void Awake()
 	{
 		if (Daemon.instance != null)

@@ -6,10 +6,6 @@ using UnityEngine;
 /// </summary>
 public class HierarchyActiveLink : MonoBehaviour
 {
-	public HierarchyActiveLink()
-	{
-	}
-
 	private void Start()
 	{
 		this.prevActive = this.reference.activeInHierarchy;

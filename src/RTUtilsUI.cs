@@ -4,9 +4,6 @@ using UnityEngine;
 /// Static RectTransform helpers shared by the upgrade screen.
 /// </summary>
 public class RTUtilsUI : MonoBehaviour {
-    public RTUtilsUI() {
-    }
-
     public static Rect CalculateWorldRect(RectTransform bTransform) {
 
         Vector3[] bPoints = new Vector3[4];

@@ -7,10 +7,6 @@ using UnityEngine;
 /// </summary>
 public class UpgradeSelector : MonoBehaviour
 {
-	public UpgradeSelector()
-	{
-	}
-
 	public void Awake()
 	{
 		// Matches the first upgrade whose name equals upgradeName. If none matches, target stays
