@@ -173,8 +173,8 @@ public class LevelSelectUI : MonoBehaviour {
     /// </summary>
     private Vector2 CalculateDistanceBetweenRectTransforms(RectTransform a, RectTransform b){
 
-        Rect aWorldRect = this.CalculateWorldRect(b);
-        Vector3 convPos = a.InverseTransformPoint(aWorldRect.position);
+        Rect bWorldRect = this.CalculateWorldRect(b);
+        Vector3 convPos = a.InverseTransformPoint(bWorldRect.position);
 
         return new Vector2(a.rect.xMin- convPos.x , a.rect.yMin - convPos.y);
     }

@@ -55,8 +55,8 @@ public class RTUtilsUI : MonoBehaviour {
     /// </summary>
     public static Vector2 CalculateDistanceBetweenRectTransforms(RectTransform a, RectTransform b) {
 
-        Rect aWorldRect = RTUtilsUI.CalculateWorldRect(b);
-        Vector3 convPos = a.InverseTransformPoint(aWorldRect.position);
+        Rect bWorldRect = RTUtilsUI.CalculateWorldRect(b);
+        Vector3 convPos = a.InverseTransformPoint(bWorldRect.position);
 
         return new Vector2(a.rect.xMin - convPos.x, a.rect.yMin - convPos.y);
     }

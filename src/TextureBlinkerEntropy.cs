@@ -12,18 +12,18 @@ public class TextureBlinkerEntropy : MonoBehaviour {
 	}
 	void Start () {
 		// Requires a TextureBlinker on the same object.
-		TextureBlinker tbner = GetComponent<TextureBlinker>();
+		TextureBlinker blinker = GetComponent<TextureBlinker>();
 
 
-		tbner.blinkRate += randRate * normal;
+		blinker.blinkRate += randRate * normal;
 
-		tbner.onColor.r += randColorChange * normal;
-		tbner.onColor.g += randColorChange * normal;
-		tbner.onColor.b += randColorChange * normal;
+		blinker.onColor.r += randColorChange * normal;
+		blinker.onColor.g += randColorChange * normal;
+		blinker.onColor.b += randColorChange * normal;
 		
-		tbner.offColor.r += randColorChange * normal;
-		tbner.offColor.g += randColorChange * normal;
-		tbner.offColor.b += randColorChange * normal;
+		blinker.offColor.r += randColorChange * normal;
+		blinker.offColor.g += randColorChange * normal;
+		blinker.offColor.b += randColorChange * normal;
 
 
 		// The jitter is applied once, so the component removes itself.
