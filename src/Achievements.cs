@@ -65,11 +65,11 @@ public class Achievements : MonoBehaviour
 		{
 			// Saved stats are read into a fresh tracker. A missing key or unparsable JSON leaves
 			// every counter at zero.
-			JsonObject jsonObjects = Json.Parse(PlayerPrefs.GetString("persistentStats")) as JsonObject;
-			if (jsonObjects != null)
+			JsonObject stats = Json.Parse(PlayerPrefs.GetString("persistentStats")) as JsonObject;
+			if (stats != null)
 			{
-				UnityEngine.Debug.Log(string.Concat("Loaded existing stats: ", jsonObjects.PrettyPrint()));
-				Json.ReflectInto(jsonObjects, Achievements.data);
+				UnityEngine.Debug.Log(string.Concat("Loaded existing stats: ", stats.PrettyPrint()));
+				Json.ReflectInto(stats, Achievements.data);
 			}
 		}
 		for (int i = 0; i < Achievements.instance.achievements.Count; i++)
@@ -94,7 +94,7 @@ public class Achievements : MonoBehaviour
 		// A failed silent sign-in turns off future automatic attempts, and the handler
 		// unsubscribes itself so it runs only once.
 		Achievements.automaticallySignIn = false;
-		GPGManager.authenticationFailedEvent -= new Action<string>(Achievements.OnAutoAuthenticationFailed);
+		GPGManager.authenticationFailedEvent -= Achievements.OnAutoAuthenticationFailed;
 	}
 
 	public void OnDestroy()
@@ -139,14 +139,14 @@ public class Achievements : MonoBehaviour
 			Achievements.instance = this;
 			UnityEngine.Object.DontDestroyOnLoad(base.gameObject);
 			Achievements.Load();
-			GPGManager.authenticationSucceededEvent += new Action<string>(Achievements.OnAuthenticationSuccess);
+			GPGManager.authenticationSucceededEvent += Achievements.OnAuthenticationSuccess;
 			// A silent sign-in is tried only if an earlier explicit sign-in succeeded.
 			if (Achievements.automaticallySignIn)
 			{
-				GPGManager.authenticationFailedEvent += new Action<string>(Achievements.OnAutoAuthenticationFailed);
+				GPGManager.authenticationFailedEvent += Achievements.OnAutoAuthenticationFailed;
 				PlayGameServices.attemptSilentAuthentication();
 			}
-			GPGManager.unlockAchievementSucceededEvent += new Action<string, bool>(Achievements.OnAchievementUnlockSuccess);
+			GPGManager.unlockAchievementSucceededEvent += Achievements.OnAchievementUnlockSuccess;
 			return;
 		}
 		UnityEngine.Object.Destroy(base.gameObject);

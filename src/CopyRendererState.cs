@@ -28,10 +28,9 @@ public class CopyRendererState : MonoBehaviour
 			{
 				base.GetComponent<Renderer>().enabled = this.copyMe.enabled;
 			}
-			GameObject[] gameObjectArray = this.additionalFX;
-			for (int i = 0; i < (int)gameObjectArray.Length; i++)
+			for (int i = 0; i < this.additionalFX.Length; i++)
 			{
-				gameObjectArray[i].SetActive(this.copyMe.enabled);
+				this.additionalFX[i].SetActive(this.copyMe.enabled);
 			}
 		}
 	}

@@ -66,7 +66,7 @@ public class Daemon : MonoBehaviour
 			// to int.MaxValue.
 			if (Daemon._credits < -2000000000)
 			{
-				Daemon._credits = 2147483647;
+				Daemon._credits = int.MaxValue;
 			}
 			PlayerPrefs.SetInt("crdts", Daemon._credits);
 		}
@@ -83,18 +83,15 @@ public class Daemon : MonoBehaviour
 		UnityEngine.Object.DontDestroyOnLoad(base.gameObject);
 		Localization.Init(this.language);
 		ELLEVEX.RecalculateGUIRatio();
-		UpgradeData[] upgradeDataArray = this.upgrades;
-		for (int i = 0; i < (int)upgradeDataArray.Length; i++)
+		for (int i = 0; i < this.upgrades.Length; i++)
 		{
 			// Upgrade data must be initialised here in Awake, because UpgradeSelector.Awake reads
 			// Daemon.instance.upgrades.
-			upgradeDataArray[i].Init();
+			this.upgrades[i].Init();
 		}
-		LevelData[] levelDataArray = this.levels;
-		for (int j = 0; j < (int)levelDataArray.Length; j++)
+		for (int j = 0; j < this.levels.Length; j++)
 		{
-			LevelData levelDatum = levelDataArray[j];
-			levelDatum.localizedName = Localization.Translate(levelDatum.name);
+			this.levels[j].localizedName = Localization.Translate(this.levels[j].name);
 		}
 	}
 
@@ -108,7 +105,7 @@ public class Daemon : MonoBehaviour
 	[Conditional("BG_DEBUG")]
 	public void GiveMaxCredits()
 	{
-		Daemon.credits = 2147483647;
+		Daemon.credits = int.MaxValue;
 	}
 
 	public void OnApplicationQuit()
@@ -125,24 +122,24 @@ public class Daemon : MonoBehaviour
 
 	public static void OnAuthenticationFailed(string id)
 	{
-		GPGManager.authenticationSucceededEvent -= new Action<string>(Daemon.OnAuthenticationSuccess);
-		GPGManager.authenticationFailedEvent -= new Action<string>(Daemon.OnAuthenticationFailed);
+		GPGManager.authenticationSucceededEvent -= Daemon.OnAuthenticationSuccess;
+		GPGManager.authenticationFailedEvent -= Daemon.OnAuthenticationFailed;
 		Achievements.automaticallySignIn = false;
 		PanelHandlerUI.instance.SwitchToPanel(UIPanelsEnum.GPFailed);
 	}
 
 	public static void OnAuthenticationSuccess(string id)
 	{
-		GPGManager.authenticationSucceededEvent -= new Action<string>(Daemon.OnAuthenticationSuccess);
-		GPGManager.authenticationFailedEvent -= new Action<string>(Daemon.OnAuthenticationFailed);
+		GPGManager.authenticationSucceededEvent -= Daemon.OnAuthenticationSuccess;
+		GPGManager.authenticationFailedEvent -= Daemon.OnAuthenticationFailed;
 		Achievements.automaticallySignIn = true;
 		Daemon.ProceedToLoadLevel();
 	}
 
 	public static void DoGPGSignIn()
 	{
-		GPGManager.authenticationSucceededEvent += new Action<string>(Daemon.OnAuthenticationSuccess);
-		GPGManager.authenticationFailedEvent += new Action<string>(Daemon.OnAuthenticationFailed);
+		GPGManager.authenticationSucceededEvent += Daemon.OnAuthenticationSuccess;
+		GPGManager.authenticationFailedEvent += Daemon.OnAuthenticationFailed;
 		Achievements.signInRefused = false;
 		PlayGameServices.authenticate();
 		PanelHandlerUI.instance.SwitchToPanel(UIPanelsEnum.GPAuth);
@@ -153,22 +150,19 @@ public class Daemon : MonoBehaviour
 	/// </summary>
 	public static int GetCheapestUpgradePrice()
 	{
-		int num = 2147483647;
-		UpgradeData[] upgradeDataArray = Daemon.instance.upgrades;
-		for (int i = 0; i < (int)upgradeDataArray.Length; i++)
+		int cheapest = int.MaxValue;
+		for (int i = 0; i < Daemon.instance.upgrades.Length; i++)
 		{
-			UpgradeData upgradeDatum = upgradeDataArray[i];
-			UpgradeData.UpgradeLevel[] upgradeLevelArray = upgradeDatum.levelsInformation;
-			for (int j = 0; j < (int)upgradeLevelArray.Length; j++)
+			UpgradeData.UpgradeLevel[] upgradeLevels = Daemon.instance.upgrades[i].levelsInformation;
+			for (int j = 0; j < upgradeLevels.Length; j++)
 			{
-				UpgradeData.UpgradeLevel upgradeLevel = upgradeLevelArray[j];
-				if (upgradeLevel.cost < num && upgradeLevel.cost > 0)
+				if (upgradeLevels[j].cost < cheapest && upgradeLevels[j].cost > 0)
 				{
-					num = upgradeLevel.cost;
+					cheapest = upgradeLevels[j].cost;
 				}
 			}
 		}
-		return num;
+		return cheapest;
 	}
 
 	public static int GetNextLevel()
@@ -179,16 +173,16 @@ public class Daemon : MonoBehaviour
 		{
 			return 0;
 		}
-		int num = 0;
-		for (int i = 1; i < (int)Daemon.instance.levels.Length; i++)
+		int lastUnlocked = 0;
+		for (int i = 1; i < Daemon.instance.levels.Length; i++)
 		{
 			if (!Daemon.instance.levels[i].unlocked)
 			{
 				break;
 			}
-			num = i;
+			lastUnlocked = i;
 		}
-		return num;
+		return lastUnlocked;
 	}
 
 	public static void LoadCurrentLevel()
@@ -236,7 +230,7 @@ public class Daemon : MonoBehaviour
 
 	public void Start()
 	{
-		for (int i = 1; i < (int)this.levels.Length; i++)
+		for (int i = 1; i < this.levels.Length; i++)
 		{
 			// Each level unlocks from the high score on the level before it. Levels are never
 			// re-locked here.
@@ -284,13 +278,11 @@ public class Daemon : MonoBehaviour
 
 	public static void TryPurchaseUpgrade(string name)
 	{
-		UpgradeData[] upgradeDataArray = Daemon.instance.upgrades;
-		for (int i = 0; i < (int)upgradeDataArray.Length; i++)
+		for (int i = 0; i < Daemon.instance.upgrades.Length; i++)
 		{
-			UpgradeData upgradeDatum = upgradeDataArray[i];
-			if (upgradeDatum.name == name)
+			if (Daemon.instance.upgrades[i].name == name)
 			{
-				upgradeDatum.Purchase();
+				Daemon.instance.upgrades[i].Purchase();
 				break;
 			}
 		}
@@ -302,18 +294,18 @@ public class Daemon : MonoBehaviour
 		// matched ignoring case, and a name that does not match logs a warning.
 		if (Application.loadedLevelName == "StartMenu" && Daemon.LoadToMenu != string.Empty)
 		{
-			UIPanelsEnum uIPanelsEnum = UIPanelsEnum.None;
+			UIPanelsEnum panel = UIPanelsEnum.None;
 			try
 			{
-				uIPanelsEnum = (UIPanelsEnum)Enum.Parse(typeof(UIPanelsEnum), Daemon.LoadToMenu, true);
+				panel = (UIPanelsEnum)Enum.Parse(typeof(UIPanelsEnum), Daemon.LoadToMenu, true);
 			}
 			catch
 			{
-				uIPanelsEnum = UIPanelsEnum.None;
+				panel = UIPanelsEnum.None;
 			}
-			if (uIPanelsEnum != UIPanelsEnum.None)
+			if (panel != UIPanelsEnum.None)
 			{
-				PanelHandlerUI.instance.SwitchToPanel(uIPanelsEnum);
+				PanelHandlerUI.instance.SwitchToPanel(panel);
 			}
 			else
 			{

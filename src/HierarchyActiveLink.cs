@@ -16,10 +16,9 @@ public class HierarchyActiveLink : MonoBehaviour
 		if (this.prevActive != this.reference.activeInHierarchy)
 		{
 			print("updating active state of slaves");
-			GameObject[] gameObjectArray = this.slave;
-			for (int i = 0; i < (int)gameObjectArray.Length; i++)
+			for (int i = 0; i < this.slave.Length; i++)
 			{
-				gameObjectArray[i].SetActive(this.reference.activeInHierarchy);
+				this.slave[i].SetActive(this.reference.activeInHierarchy);
 			}
 		}
 		// Tracked every frame so slaves are set only on a change. Slaves toggled elsewhere between

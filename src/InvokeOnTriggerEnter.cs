@@ -23,13 +23,13 @@ public class InvokeOnTriggerEnter : MonoBehaviour
 
         // Type.GetType needs the full type name, including namespace where there is one; if it is
         // not found nothing happens.
-        var nspace = Type.GetType(targetClass);
+        var type = Type.GetType(targetClass);
 
-        if (nspace != null)
+        if (type != null)
         {
             // Only public parameterless methods can be called; an overload of the same name makes
             // GetMethod throw.
-            var method = nspace.GetMethod(action, flags);
+            var method = type.GetMethod(action, flags);
 
             if (method != null)
             {
@@ -37,7 +37,7 @@ public class InvokeOnTriggerEnter : MonoBehaviour
                 {
                     // With destroyAfter set, the trigger object is destroyed only after a call
                     // that actually ran.
-                    method.Invoke(null, new object[0] { });
+                    method.Invoke(null, new object[0]);
 
                     if (destroyAfter)
                     {
@@ -46,7 +46,7 @@ public class InvokeOnTriggerEnter : MonoBehaviour
                 }
                 else
                 {
-                    var target = null as Component;
+                    Component target;
                     if (targetObject != null)
                     {
                         // Instance mode looks up the component by the same class name on the
@@ -60,7 +60,7 @@ public class InvokeOnTriggerEnter : MonoBehaviour
 
                     if (target != null)
                     {
-                        method.Invoke(target, new object[0] { });
+                        method.Invoke(target, new object[0]);
 
                         if (destroyAfter)
                         {

@@ -25,7 +25,7 @@ static public class OSUtil
 	
 	static public bool IsSmallScreen{
 		get{
-			String deviceModel = SystemInfo.deviceModel.ToString();
+			String deviceModel = SystemInfo.deviceModel;
 			
 			// IPad Simulator / Type String or IPhone Type String
 			if (deviceModel.StartsWith("iPhone") || deviceModel.StartsWith("iPod")){
@@ -54,8 +54,7 @@ static public class OSUtil
 
 	static public string DeviceModel {
 		get{
-			string deviceModel = SystemInfo.deviceModel;
-			return deviceModel;
+			return SystemInfo.deviceModel;
 		}
 	}
 }

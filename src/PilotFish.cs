@@ -124,7 +124,7 @@ public class PilotFish : MonoBehaviour {
 							bullet.gameObject.layer = (int)Layer.PlayerDamage;
 							bullet.movement = new Vector3(20, 0, 0);
 							// Spacing is 1/rate seconds, e.g. 5 shots per second gives 0.2 s.
-							gunRateTimer = 1 / (float)gunFireRate;
+							gunRateTimer = 1 / gunFireRate;
 						}				
 					} else if(firing) {
 						firing = false;

@@ -8,7 +8,6 @@ public class TextMeshProTranslator : MonoBehaviour
 		// The text is trimmed first so surrounding whitespace from the editor does not break the
 		// key lookup.
 		var textString = text.text.Trim();
-		var translated = Localization.Translate(@textString);
-		text.text = translated;
+		text.text = Localization.Translate(textString);
 	}
 }

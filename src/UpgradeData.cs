@@ -110,7 +110,7 @@ public class UpgradeData
                     Achievements.Unlock(levelsInformation[selected].achievmentOnUnlock);
                 }
 
-                level |= 1 << (((selected)));
+                level |= 1 << selected;
                 return true;
             }
             return false;
@@ -135,7 +135,7 @@ public class UpgradeData
                 {
                     // Default-unlocked items are set in the saved mask on each Init; OR makes
                     // repeats harmless.
-                    level |= 1 << (((k)));
+                    level |= 1 << k;
                 }
             }
         }

@@ -11,13 +11,13 @@ public class UpgradeSelector : MonoBehaviour
 	{
 		// Matches the first upgrade whose name equals upgradeName. If none matches, target stays
 		// null, and OnEnable and OnGUI dereference it.
-		foreach (UpgradeData upgradeDatum in Daemon.instance.upgrades)
+		foreach (UpgradeData upgrade in Daemon.instance.upgrades)
 		{
-			if (upgradeDatum.name != this.upgradeName)
+			if (upgrade.name != this.upgradeName)
 			{
 				continue;
 			}
-			this.target = upgradeDatum;
+			this.target = upgrade;
 			if (this.target.incremental)
 			{
 				// Incremental upgrades store a count of levels bought, so the selection starts on
@@ -85,7 +85,7 @@ public class UpgradeSelector : MonoBehaviour
 		}
 		// Jumps straight to the selected slot so the Update lerp does not animate in from a stale
 		// position.
-		this.scrollPos = new Vector2((float)this.selectedLevel * this.normalizedScrollerRectWidth, this.scrollPos.y);
+		this.scrollPos = new Vector2(this.selectedLevel * this.normalizedScrollerRectWidth, this.scrollPos.y);
 	}
 
 	public void OnGUI()
@@ -130,7 +130,7 @@ public class UpgradeSelector : MonoBehaviour
 				this.texturePanel.tex = this.target.levelsInformation[this.selectedLevel].preview;
 			}
 			GUI.color = Color.white;
-			if (this.selectedLevel == (int)this.target.levelsInformation.Length - 1)
+			if (this.selectedLevel == this.target.levelsInformation.Length - 1)
 			{
 				GUI.color = Color.gray;
 			}
@@ -147,32 +147,32 @@ public class UpgradeSelector : MonoBehaviour
 			GUI.skin.button.active.background = this.rightButtonPressedGraphic;
 			if (GUI.Button(rect, string.Empty))
 			{
-				this.selectedLevel = Mathf.Min(this.selectedLevel + 1, (int)this.target.levelsInformation.Length - 1);
+				this.selectedLevel = Mathf.Min(this.selectedLevel + 1, this.target.levelsInformation.Length - 1);
 				UpgradeDescriptionPanel.target = this.target;
 				UpgradeDescriptionPanel.targetLevel = this.selectedLevel;
 				this.texturePanel.opacity = ((!this.target.incremental && (this.target.level & 1 << this.selectedLevel) > 0) || (this.target.incremental && this.target.level >= this.selectedLevel + 1) ? 1f : 0.25f);
 				this.texturePanel.tex = this.target.levelsInformation[this.selectedLevel].preview;
 			}
 		}
-		this.scrollPos = GUI.BeginScrollView(ELLEVEX.Normalize(new Rect(this.area.x + (this.area.width - this.scrollAreaWidth) * 0.5f, this.area.y, this.scrollAreaWidth, this.area.height)), this.scrollPos, ELLEVEX.Normalize(new Rect(0f, 0f, (float)((int)this.target.levelsInformation.Length) * this.scrollAreaWidth, this.area.height)), GUIStyle.none, GUIStyle.none);
-		for (int i = 0; i < (int)this.target.levelsInformation.Length; i++)
+		this.scrollPos = GUI.BeginScrollView(ELLEVEX.Normalize(new Rect(this.area.x + (this.area.width - this.scrollAreaWidth) * 0.5f, this.area.y, this.scrollAreaWidth, this.area.height)), this.scrollPos, ELLEVEX.Normalize(new Rect(0f, 0f, this.target.levelsInformation.Length * this.scrollAreaWidth, this.area.height)), GUIStyle.none, GUIStyle.none);
+		for (int i = 0; i < this.target.levelsInformation.Length; i++)
 		{
 			// Only slots within about one slot width of the scroll position are drawn, along with
 			// any slot that has an image. The 1f adds slack at the edges.
-			if (!((this.scrollPos.x >= (float)(i + 1) * this.normalizedScrollerRectWidth - 1f ? true : this.scrollPos.x <= (float)(i - 1) * this.normalizedScrollerRectWidth + 1f) || this.target.levelsInformation[i].image == null))
+			if (!(this.scrollPos.x >= (i + 1) * this.normalizedScrollerRectWidth - 1f || this.scrollPos.x <= (i - 1) * this.normalizedScrollerRectWidth + 1f || this.target.levelsInformation[i].image == null))
 			{
 				GUI.color = Color.white;
 				if (!this.target.levelsInformation[i].unlocked)
 				{
 					GUI.color = Color.gray;
 				}
-				GUI.DrawTexture(ELLEVEX.Normalize(new Rect((float)i * this.scrollAreaWidth + (this.scrollAreaWidth - this.upgradeGraphicDims.x) / 2f, 0f, this.upgradeGraphicDims.x, this.upgradeGraphicDims.y)), this.target.levelsInformation[i].image, ScaleMode.ScaleToFit);
+				GUI.DrawTexture(ELLEVEX.Normalize(new Rect(i * this.scrollAreaWidth + (this.scrollAreaWidth - this.upgradeGraphicDims.x) / 2f, 0f, this.upgradeGraphicDims.x, this.upgradeGraphicDims.y)), this.target.levelsInformation[i].image, ScaleMode.ScaleToFit);
 			}
 		}
 		GUI.EndScrollView();
 		GUI.color = Color.white;
 		int fontSize = GUI.skin.label.fontSize;
-		ELLEVEX.SizeFonts(GUI.skin, (float)this.labelFontSize);
+		ELLEVEX.SizeFonts(GUI.skin, this.labelFontSize);
 		TextAnchor alignment = GUI.skin.label.alignment;
 		GUI.skin.label.alignment = TextAnchor.UpperCenter;
 		// Font size and alignment are changed for this label only and restored right after,
@@ -203,7 +203,7 @@ public class UpgradeSelector : MonoBehaviour
 		this.normalizedScrollerRectWidth = this.scrollAreaWidth / 1024f * ELLEVEX.width43;
 		// Start runs after the first OnEnable, so the jump to the selected slot is made again with
 		// this width.
-		this.scrollPos = new Vector2((float)this.selectedLevel * this.normalizedScrollerRectWidth, this.scrollPos.y);
+		this.scrollPos = new Vector2(this.selectedLevel * this.normalizedScrollerRectWidth, this.scrollPos.y);
 	}
 
 	public void TryPurchaseCurrentUpgrade()
@@ -220,10 +220,10 @@ public class UpgradeSelector : MonoBehaviour
 
 	public void Update()
 	{
-		float single = (float)this.selectedLevel * this.normalizedScrollerRectWidth;
+		float newX = this.selectedLevel * this.normalizedScrollerRectWidth;
 		// Eases toward the selected slot, covering about 5 * deltaTime of the remaining gap each
 		// frame.
-		this.scrollPos = new Vector2(Mathf.Lerp(this.scrollPos.x, single, 5f * Time.deltaTime), this.scrollPos.y);
+		this.scrollPos = new Vector2(Mathf.Lerp(this.scrollPos.x, newX, 5f * Time.deltaTime), this.scrollPos.y);
 		if (this.target == null || this.selectedLevel <= -1)
 		{
 			this.buyButton.enabled = false;
@@ -240,7 +240,7 @@ public class UpgradeSelector : MonoBehaviour
 		}
 		// An incremental upgrade can be bought only at the next unowned level (level ==
 		// selectedLevel). Levels further ahead stay disabled even when affordable.
-		if ((long)this.target.levelsInformation[this.selectedLevel].cost <= (long)Daemon.credits && (!this.target.incremental || this.target.level >= this.selectedLevel))
+		if (this.target.levelsInformation[this.selectedLevel].cost <= Daemon.credits && (!this.target.incremental || this.target.level >= this.selectedLevel))
 		{
 			this.buyButton.enabled = true;
 			this.buyButtonDisabled.enabled = false;
