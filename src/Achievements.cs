@@ -357,7 +357,7 @@ public class Achievements : MonoBehaviour
 		public void Init()
 		{
 			// The flag is kept per achievement under the key name + "_UNL", as 1 or 0.
-			this.unlocked = (!PlayerPrefs.HasKey(string.Concat(this.name, "_UNL")) ? false : PlayerPrefs.GetInt(string.Concat(this.name, "_UNL")) > 0);
+			this.unlocked = PlayerPrefs.HasKey(string.Concat(this.name, "_UNL")) && PlayerPrefs.GetInt(string.Concat(this.name, "_UNL")) > 0;
 		}
 
 		public void Save()
