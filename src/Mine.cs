@@ -52,12 +52,12 @@ public class Mine : Obstacle
         }
         else
         {
-            Character c2 = c.GetComponent<Character>();
+            Character character = c.GetComponent<Character>();
             // A character can take damage only while damageTimer is zero or below, so contact
             // during a damage cooldown leaves the mine in place.
-            if (c2 != null && !c2.dead && c2.damageTimer <= 0)
+            if (character != null && !character.dead && character.damageTimer <= 0)
             {
-                c2.Damage(this.damage);
+                character.Damage(this.damage);
                 this.Die();
             }
             else

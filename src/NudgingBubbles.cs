@@ -25,8 +25,8 @@ public class NudgingBubbles : LevelObject
             c.transform.parent.GetComponent<Rigidbody>().velocity = Vector3.zero;
             return;
         }
-        Character component = c.GetComponent<Character>();
-        if (!Game.paused && component != null && !component.dead)
+        Character character = c.GetComponent<Character>();
+        if (!Game.paused && character != null && !character.dead)
         {
             // Pushes a living character by continuousForce for each physics step it stays inside
             // the bubbles.

@@ -105,13 +105,13 @@ public class PilotFishSelector : MonoBehaviour {
 		string[] fishNames = Enum.GetNames(typeof (PilotFishType));
 		for (int i = 0; i < fishNames.Length; i++)
 		{
-			Texture2D fishDisplayMesh =
+			Texture2D fishTexture =
 				typeof (PilotFishSelector).GetField(fishNames[i] + "Fish", BindingFlags.Public | BindingFlags.Instance).
 				            GetValue(this) as Texture2D;
 			// A missing or non-texture Fish field just leaves that page blank.
-			if (fishDisplayMesh != null)
+			if (fishTexture != null)
 			{
-				GUI.DrawTexture(new Rect(screenArea.width * i, 0f, screenArea.width, screenArea.height), fishDisplayMesh);
+				GUI.DrawTexture(new Rect(screenArea.width * i, 0f, screenArea.width, screenArea.height), fishTexture);
 			}
 		}
 		GUI.EndScrollView(false);

@@ -70,9 +70,9 @@ public class SmartBomb : LevelObject
         }
         else
         {
-            var c1 = c.GetComponent<Character>();
+            var character = c.GetComponent<Character>();
 
-            if (c1 != null)
+            if (character != null)
             {
                 // The player touching the bomb sets it off; later triggers take the exploded
                 // branch instead.

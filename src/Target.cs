@@ -159,13 +159,13 @@ public class Target : LevelObject
         }
         else
         {
-            var bulletSource = source as string;
+            var sourceName = source as string;
 
             // A string source counts toward achievements under that name; other non-horn sources
             // only explode.
-            if (bulletSource != null)
+            if (sourceName != null)
             {
-                Achievements.FishKill(bulletSource, fishType);
+                Achievements.FishKill(sourceName, fishType);
             }
             (Instantiate(explosion, transform.position, Quaternion.identity) as Transform).localScale = explosionScale;
 

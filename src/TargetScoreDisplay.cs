@@ -13,14 +13,14 @@ public class TargetScoreDisplay : MonoBehaviour
 		display = gameObject.AddComponent<TextMeshPro_LocaleNumber>();
 		display.culture = new CultureInfo(Daemon.instance.language);
 		// Target is the next level's requirement.
-		int currentLevelIndex = Daemon.currentLevel + 1;
+		int nextLevelIndex = Daemon.currentLevel + 1;
 		LevelData[] levels = Daemon.instance.levels;
 		display.postfix = " -NEXT";
-		if(currentLevelIndex >= levels.Length) {
+		if(nextLevelIndex >= levels.Length) {
 			display.intNum = Daemon.instance.pointsToCompleteLastLevel;
 		}
 		else {
-			display.intNum = levels[currentLevelIndex].unlockRequirement;
+			display.intNum = levels[nextLevelIndex].unlockRequirement;
 		}
 	}
 	
